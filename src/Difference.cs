@@ -68,11 +68,6 @@ namespace MelvoVik {
             public int ValueIndex {
                 get { return this.m_nValueIndex; }
             }
-
-            // 比較対象テキスト上の逆算位置（削除は単位の直後、挿入は挿入先）
-            internal int Place {
-                get { return this.m_eType == ScriptType.Delete ? this.m_nIndex + 1 : this.m_nIndex; }
-            }
         }
 
         /// <summary>
@@ -121,9 +116,16 @@ namespace MelvoVik {
         /// </summary>
         private static MatchType Feed(BasePattern pattern, EditScript[] scripts, int index, string[] targetWords, string[] sourceWords) {
             var script = scripts[index];
-            var rindex = index + 1 < scripts.Length ? scripts[index + 1].Place - script.Place : 0;
+            var rindex = index + 1 < scripts.Length ? Difference.Place(scripts[index + 1]) - Difference.Place(script) : 0;
             if(script.Type == EditScript.ScriptType.Delete) return pattern.Match(script, rindex, targetWords[script.Index], string.Empty);
             else return pattern.Match(script, rindex, string.Empty, sourceWords[script.ValueIndex]);
+        }
+
+        /// <summary>
+        /// <para>比較対象テキスト上の逆算位置を取得します（削除は単位の直後、挿入は挿入先）。</para>
+        /// </summary>
+        private static int Place(EditScript script) {
+            return script.Type == EditScript.ScriptType.Delete ? script.Index + 1 : script.Index;
         }
 
         /// <summary>
