@@ -68,7 +68,7 @@ namespace MelvoVik {
         /// <summary>
         /// 追加値一覧
         /// </summary>
-        private List<string> m_szAddWords = new List<string>();
+        private List<string> m_lstAddWords = new List<string>();
 
         /// <summary>
         /// パターン参照処理を定義します。
@@ -77,10 +77,10 @@ namespace MelvoVik {
             switch(this.m_nPatternIndex) {
                 case 0:
                     this.m_szFirstText = sourceText;
-                    this.m_szAddWords.Add(sourceText);
+                    this.m_lstAddWords.Add(sourceText);
                     break;
                 case 1:
-                    if(this.m_nPatternCount[this.m_nPatternIndex] % 2 == 0) this.m_szAddWords.Add(sourceText);
+                    if(this.m_nPatternCount[this.m_nPatternIndex] % 2 == 0) this.m_lstAddWords.Add(sourceText);
                     else this.m_szRemovedText = sourceText + this.m_szRemovedText;
                     this.m_szAddText = sourceText + this.m_szAddText;
                     break;
@@ -102,7 +102,7 @@ namespace MelvoVik {
         protected override bool IsCompleted() {
             if(this.m_szRemovedText != this.m_szRemoveText) return false;
             else {
-                foreach(string w in this.m_szAddWords) if(w != " ") {
+                foreach(string w in this.m_lstAddWords) if(w != " ") {
                     this.m_eType = PatternType.IntervalOmission;
                     return true;
                 }

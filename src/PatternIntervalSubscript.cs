@@ -67,7 +67,7 @@ namespace MelvoVik {
         /// <summary>
         /// 削除値一覧
         /// </summary>
-        private List<string> m_szRemoveWords = new List<string>();
+        private List<string> m_lstRemoveWords = new List<string>();
 
         /// <summary>
         /// パターン参照処理を定義します。
@@ -76,10 +76,10 @@ namespace MelvoVik {
             switch(this.m_nPatternIndex) {
                 case 0:
                     this.m_szFirstText = targetText;
-                    this.m_szRemoveWords.Add(targetText);
+                    this.m_lstRemoveWords.Add(targetText);
                     break;
                 case 1:
-                    if(this.m_nPatternCount[this.m_nPatternIndex]%2==0) this.m_szRemoveWords.Add(targetText);
+                    if(this.m_nPatternCount[this.m_nPatternIndex]%2==0) this.m_lstRemoveWords.Add(targetText);
                     else this.m_szAddedText = targetText + this.m_szAddedText;
                     this.m_szRemoveText = targetText + this.m_szRemoveText;
                     break;
@@ -100,7 +100,7 @@ namespace MelvoVik {
         protected override bool IsCompleted() {
             if(this.m_szAddedText != this.m_szAddText) return false;
             else {
-                foreach(string w in this.m_szRemoveWords) if(w != " ") {
+                foreach(string w in this.m_lstRemoveWords) if(w != " ") {
                     this.m_eType = PatternType.IntervalSubscript;
                     return true;
                 }

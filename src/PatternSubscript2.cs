@@ -63,7 +63,7 @@ namespace MelvoVik {
         /// <summary>
         /// 削除値一覧
         /// </summary>
-        private List<string> m_szRemoveWords = new List<string>();
+        private List<string> m_lstRemoveWords = new List<string>();
 
         /// <summary>
         /// パターン参照処理を定義します。
@@ -79,7 +79,7 @@ namespace MelvoVik {
                     break;
                 case 2:
                     if(this.m_nPatternCount[this.m_nPatternIndex] % 2 == 0) this.m_szRemovedText = targetText + this.m_szRemovedText;
-                    else this.m_szRemoveWords.Add(targetText);
+                    else this.m_lstRemoveWords.Add(targetText);
                     this.m_szRemoveText = targetText + this.m_szRemoveText;
                     break;
             }
@@ -92,7 +92,7 @@ namespace MelvoVik {
         protected override bool IsCompleted() {
             if(this.m_szAddText != this.m_szRemovedText) return false;
             else {
-                foreach(string w in this.m_szRemoveWords) if(w != " ") {
+                foreach(string w in this.m_lstRemoveWords) if(w != " ") {
                     this.m_eType = PatternType.Subscript;
                     return true;
                 }
