@@ -63,7 +63,7 @@ namespace MelvoVik {
             var lastIndex = this.items.Count - 1;
             // リスト末尾を先頭へ持ってくる
             if(lastIndex > 0) {
-                this.items[0] = this.items[this.items.Count - 1];
+                this.items[0] = this.items[lastIndex];
                 this.items.RemoveAt(lastIndex);
                 var currentIndex = 0;
                 var flag = true;
