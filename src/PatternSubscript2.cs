@@ -14,7 +14,7 @@ namespace MelvoVik {
         /// パターンの種別を取得します。
         /// </summary>
         public override PatternType Type {
-            get { return m_eType; }
+            get { return this.m_eType; }
         }
         /// <summary>
         /// 実際に削除された値。
